@@ -12,7 +12,7 @@ namespace BubbleShooter.UI
         [SerializeField] 
         private View view;
 
-        private void Awake()
+        private void OnEnable()
         {
             view.Score.text = $"Congratulations!\nYou survived for {(BubbleShooter.EntityData.SessionTime):F1} seconds...";
         }
