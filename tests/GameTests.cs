@@ -229,6 +229,11 @@ namespace BubbleShooter.Tests
             Press(KeyCode.Space);
             Assert.False(scene.PauseInfo.activeInHierarchy);
             Assert.Equal(1, Time.timeScale);
+
+            Press(KeyCode.Space);
+            Press(KeyCode.Escape);
+            Press(KeyCode.R);
+            Assert.False(scene.PauseInfo.activeInHierarchy);
         }
 
         [Fact]

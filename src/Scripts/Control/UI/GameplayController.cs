@@ -34,6 +34,7 @@ namespace BubbleShooter.UI
         {
             BubbleShooter.OnPause += () => pauseInfo.gameObject.SetActive(true);
             BubbleShooter.OnResume += () => pauseInfo.gameObject.SetActive(false);
+            BubbleShooter.OnPlay += () => pauseInfo.gameObject.SetActive(false);
         }
         
         [Serializable]
