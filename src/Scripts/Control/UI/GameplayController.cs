@@ -22,7 +22,7 @@ namespace BubbleShooter.UI
         private void OnEnable()
         {
             timer.ResetTimer();
-            timer.StarTimer();
+            timer.StartTimer();
         }
 
         private void OnDisable()

@@ -13,7 +13,7 @@ namespace BubbleShooter.UI
         private bool IsRunning { get; set; }
 
         
-        public void StarTimer()
+        public void StartTimer()
         {
             IsRunning = true;
         }
