@@ -40,8 +40,8 @@ namespace BubbleShooter.Props
 
             if (!IsRoutineRunning)
             {
-                Vector3 vector = -(transform.position - BubbleShooter.Player.position);
-                transform.position += vector.normalized * Time.deltaTime * speed;
+                Vector3 direction = -(transform.position - BubbleShooter.Player.position);
+                transform.position += direction.normalized * Time.deltaTime * speed;
             }
         }
 
@@ -49,9 +49,9 @@ namespace BubbleShooter.Props
         {
             if (collision.collider.tag == "Player")
             {
-                Vector3 vector = transform.position - collision.collider.transform.position;
+                Vector3 direction = transform.position - collision.collider.transform.position;
 
-                DirectionPushBack = vector.normalized * pushBack;
+                DirectionPushBack = direction.normalized * pushBack;
 
                 if (!IsRoutineRunning)
                 {
