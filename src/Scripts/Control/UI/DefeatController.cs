@@ -14,7 +14,7 @@ namespace BubbleShooter.UI
 
         private void OnEnable()
         {
-            view.Score.text = $"Congratulations!\nYou survived for {(BubbleShooter.EntityData.SessionTime):F1} seconds...";
+            view.Score.text = $"Congratulations!\nYou survived for {BubbleShooter.EntityData.SessionTime:F1} seconds...";
         }
         
         [Serializable]
